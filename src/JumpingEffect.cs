@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class JumpingEffect : MonoBehaviour
+{
+    public AudioSource jumpSound;
+
+    public void PlayJumpsound()
+    {
+        jumpSound.Play();
+    }
+}
