@@ -6,10 +6,11 @@ public class CameraSwitch : MonoBehaviour
     public GameObject cameraOfStatue;
     public GameObject firework;
     /// <summary>
-    /// Fires for any collider, not only the player, and nothing switches back afterwards.
+    /// Nothing switches back afterwards.
     /// </summary>
     private void OnTriggerEnter(Collider other) 
     {
+        if (!other.CompareTag("Player")) return;
         mainCamera.SetActive(false);
         cameraOfStatue.SetActive(true);
         firework.SetActive(true);

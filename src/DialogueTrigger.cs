@@ -3,10 +3,6 @@ using UnityEngine;
 public class DialogueTrigger : MonoBehaviour
 {  
     public Dialogue dialogue; // make a reference to the Dialogue class
-    /// <summary>
-    /// Cleared on any first entry, so a non-player object touching first stops the dialogue ever
-    /// starting.
-    /// </summary>
     bool hasNotEnteredBefore = true;
     public void OnTriggerEnter(Collider other) 
     {
@@ -15,7 +11,7 @@ public class DialogueTrigger : MonoBehaviour
             // Looks the manager up on every trigger, so exactly one DialogueManager should be in
             // the scene.
             FindObjectOfType<DialogueManager>().StartDialogue(dialogue); // referencing the class object methods and variables
+            hasNotEnteredBefore = false;
         }
-        hasNotEnteredBefore = false;
     }
 }

@@ -16,13 +16,12 @@ public class ProgressBar : MonoBehaviour
     }
 
     /// <summary>
-    /// The target is the current slider value plus the running total of increments, so each call
-    /// pushes it further ahead.
+    /// The target is the running total of increments.
     /// </summary>
     public void IncrementProgress(float newProgress)
     {
         currentProgress += newProgress;
-        targetProgress = sliderProgress.value + currentProgress;
+        targetProgress = currentProgress;
     }
 
     // Update is called once per frame

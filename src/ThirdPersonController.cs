@@ -63,7 +63,7 @@ public class ThirdPersonController : MonoBehaviour
         // bottom.
         isGrounded = Physics.Raycast(transform.position, Vector3.down, groundDistance, groundMask);
 
-        if (isGrounded)
+        if (isGrounded && velocity.y <= 0)
         {
             IsGrounded = true;
             currentJump = 0;
@@ -72,7 +72,7 @@ public class ThirdPersonController : MonoBehaviour
             
         }
 
-        if(!isGrounded)
+        if(!isGrounded || velocity.y > 0)
         {
             IsGrounded = false;
             velocity.y += gravity * Time.deltaTime;

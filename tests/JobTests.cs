@@ -56,6 +56,9 @@ public class JobTests
         }
         Assert.InRange(highest, 2.8f, 3.2f);
         Assert.True(player.IsGrounded);
+        player.groundDistance = 2;
+        Jump(30);
+        Assert.True(player.transform.position.y > 3);
     }
 
     [Fact]
@@ -112,6 +115,9 @@ public class JobTests
         Assert.InRange(slider.value, 0.1f, 0.1f + 0.5f / 60);
         bar.studioEventEmitter.EventInstance.getParameterByName("Progress", out float progress);
         Assert.Equal(slider.value, progress);
+        bar.IncrementProgress(0.1f);
+        Walk(0, 0, 60);
+        Assert.InRange(slider.value, 0.2f, 0.2f + 0.5f / 60);
     }
 
     [Fact]
