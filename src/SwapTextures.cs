@@ -6,7 +6,6 @@ public class SwapTextures : MonoBehaviour
     public int currentTexture = 0; // think inverse wrapping here.
     private bool hasSwapped;
     public ProgressBar progressBar;
-    float furtherProgress = 0;
 
     public void Swap()
     {
@@ -18,8 +17,7 @@ public class SwapTextures : MonoBehaviour
         GetComponent<Renderer>().material.mainTexture = textures[currentTexture];
         hasSwapped = true;
         // Each swap adds 0.001 to the progress bar's pending total.
-        furtherProgress = 0.001f;
-        progressBar.IncrementProgress(furtherProgress);
+        progressBar.IncrementProgress(0.001f);
         
     }
 
