@@ -36,7 +36,7 @@ public class ParameterChange : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        print($"I am updating the parameters");
+        print("I am updating the parameters");
         // Sets fixed values every frame, so this script does not follow the health or progress
         // bars.
         music.setParameterByID(HealthPID, 30f, false); //replaces the set-4-event
