@@ -7,7 +7,6 @@ public class ProgressBar : MonoBehaviour
     [SerializeField] private Slider sliderProgress;
     public float fillSpeed = 0.5f;
     private float targetProgress;
-    private float currentProgress;
     public StudioEventEmitter studioEventEmitter;
 
     void Awake()
@@ -20,8 +19,7 @@ public class ProgressBar : MonoBehaviour
     /// </summary>
     public void IncrementProgress(float newProgress)
     {
-        currentProgress += newProgress;
-        targetProgress = currentProgress;
+        targetProgress += newProgress;
     }
 
     // Update is called once per frame
